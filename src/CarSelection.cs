@@ -56,9 +56,10 @@ public class CarSelection : MonoBehaviour
 
     public void SelectCarNext()
     {
+        if (index == carList.Count - 1) return;
         // The old preview is destroyed before the next one spawns, so only one is ever visible.
         Destroy(hide);
-        // SetCar indexes carList directly, so index must stay within 0 to 7.
+        // Presses past either end return first, keeping the shown car and index within 0 to 7.
         index++;
         SetCar();
         nextPrevious.GetComponent<AudioSource>().Play();
@@ -66,6 +67,7 @@ public class CarSelection : MonoBehaviour
     }
     public void SelectCarPrevious()
     {
+        if (index == 0) return;
         Destroy(hide);
         index--;
         SetCar();
