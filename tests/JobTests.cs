@@ -227,4 +227,136 @@ public class JobTests
         Assert.True(Velocity(5).sqrMagnitude > 0);
         Assert.Null(Find("HommingMissilePlayer(Clone)"));
     }
+
+    [Fact]
+    public void AIWeaponsFireAtCarsInReach()
+    {
+        RaceFromGo();
+        // Car 5 leads, so the homing missile chases it; car 7's gun has car 6 ahead in its ray.
+        Cars[5].transform.position = new Vector3(3, 0, 70);
+        Cars[6].transform.position = new Vector3(6.5f, 0, 32.5f);
+        var launcher = Cars[2].transform.Find("MissileSpawn").GetComponent<MissileLauncherAI>();
+        launcher.isActive = true;
+        Do("wait 0.1");
+        Assert.False(launcher.isActive);
+        Assert.NotNull(Find("HommingMissileAI(Clone)"));
+        Do("wait 6");
+        Assert.Null(Find("HommingMissileAI(Clone)"));
+        Assert.True(Velocity(5).sqrMagnitude > 0);
+
+        Cars[4].transform.position = new Vector3(-1, 0, 29);
+        Cars[3].GetComponent<MissileAI>().isActive = true;
+        Do("wait 0.2");
+        Assert.False(Cars[3].GetComponent<MissileAI>().isActive);
+        Assert.True(Velocity(4).z > 0);
+
+        // The AI guns hold fire for the first 10 s of the race.
+        Assert.Equal(Vector3.zero, Velocity(6));
+        Do("wait 0.8");
+        Assert.True(Velocity(6).z > 0);
+        Assert.Equal(Vector3.zero, Velocity(7));
+
+        var shockwave = Cars[1].GetComponent<FireSpecialAI>();
+        shockwave.isActive = true;
+        Do("wait 0.1");
+        Assert.False(shockwave.isActive);
+        Assert.True(Velocity(0).x < 0);
+        Assert.Equal(Vector3.zero, Velocity(1));
+    }
+
+    [Fact]
+    public void PositionsAreRankedFromTheWallsWithTheLeaderTaggedAndThePlayersPlaceShown()
+    {
+        RaceFromGo();
+        var walls = Find("Walls").transform;
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Enumerable.Range(0, walls.childCount).Select(i => walls.GetChild(i).GetComponent<RoadWall>().wallIndex));
+        Assert.NotNull(walls.GetChild(4).GetComponent<FinishLine>());
+        Do("drive 3 100", "drive 0 60", "wait 1.5");
+        Assert.Equal(1, Cars[3].GetComponent<CarHandler>().getLastPtIndex());
+        Assert.Equal("1", Cars[3].tag);
+        Assert.Equal("Player", Cars[0].tag);
+        Assert.Equal("2", TextOf("Position"));
+        Assert.Equal(new[] { "1", "Player", "Others" }, Object.FindObjectOfType<RoadPositionSystem>().GetPositionsList().Take(3));
+    }
+
+    [Fact]
+    public void LapRaceCountsEachFullLapUpToTheNumberOfLapsAndRanksLapsFirst()
+    {
+        Do("click MainMenu SelectLevel Level1");
+        var system = Object.FindObjectOfType<RoadPositionSystem>();
+        system.isLap = true;
+        system.numbersOfLaps = 2;
+        Do("wait 0.1");
+        Assert.NotNull(Find("Walls").transform.GetChild(0).GetComponent<FinishLine>());
+        var laps = Cars[5].GetComponent<CarHandler>();
+        void Cross(int car, params int[] walls)
+        {
+            foreach (int wall in walls)
+                foreach (float dz in new[] { -10.5f, 0, 10.5f })
+                {
+                    Cars[car].transform.position = new Vector3(3, 0, 50 + 100 * wall + dz);
+                    Do("wait 0.02");
+                }
+        }
+        Cross(5, 1, 2, 3, 4, 5);
+        Assert.Equal(0, laps.currentLap);
+        Cross(5, 1);
+        Assert.Equal(1, laps.currentLap);
+        Cross(6, 1, 2, 3, 4, 5);
+        Assert.Equal("1", Cars[5].tag);
+        Cross(5, 2, 3, 4, 5, 1, 2, 3, 4, 5, 1);
+        Assert.Equal(2, laps.currentLap);
+    }
+
+    [Fact]
+    public void FinishFillsTheResultsInCrossingOrderPaysTheSecondPlaceAndReturnsToTheMenu()
+    {
+        RaceFromGo();
+        PlayerPrefs.SetInt("MyMoney", 100);
+        Do("drive 4 120", "drive 0 90", "wait 7");
+        Assert.Equal(new[] { "Robert", "Player", "-----" }, Enumerable.Range(1, 3).Select(i => TextOf("Place" + i)));
+        Assert.Matches("^00 : 0[4-6]$", Find("Place1").transform.Find("Time").GetComponent<Text>().text);
+        Assert.Null(Find("HUD"));
+        Assert.Equal(3100, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Level2"));
+        Do("wait 10");
+        Assert.NotNull(Find("MainMenu"));
+    }
+
+    [Fact]
+    public void WrongWayShowsWhileThePlayerFacesBack()
+    {
+        RaceFromGo();
+        Do("turn 0 180", "wait 0.1");
+        Assert.NotNull(Find("WrongWay"));
+        Do("turn 0 180", "wait 0.1");
+        Assert.Null(Find("WrongWay"));
+    }
+
+    [Fact]
+    public void CameraFollowsThePlayerThenTheWinObjectAndAWinUnlocksTheNextLevel()
+    {
+        RaceFromGo();
+        var camera = Find("Main Camera").transform;
+        Do("drive 0 100", "wait 1");
+        Assert.True(camera.position.z < Cars[0].transform.position.z);
+        Assert.InRange(Vector3.Distance(camera.position, Cars[0].transform.position), 9, 14);
+        Do("wait 5");
+        var win = Find("Win(Clone)").transform;
+        Assert.Equal(win, RMCSmoothFollow.target);
+        Assert.Equal(11.2f, Vector3.Distance(camera.position, win.position), 1);
+        Assert.Equal(5000, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Level2"));
+    }
+
+    [Fact]
+    public void AShieldLetsAShotFlyOnWithoutAPush()
+    {
+        RaceFromGo();
+        Cars[1].transform.position = new Vector3(-6.5f, 0, 27.5f);
+        Cars[1].transform.Find("Shield").gameObject.SetActive(true);
+        Do("down Fire", "up Fire", "wait 0.1");
+        Assert.Equal(Vector3.zero, Velocity(1));
+        Assert.Equal(2, Find("Projectiles").transform.childCount);
+    }
 }
