@@ -1,31 +1,12 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Trigger on child 1 of an AI's shockwave. Same as ShockwaveForcePlayer, but it also reaches the
-/// "Player" car.
+/// "Player" car, as FireMissileDestroyAI does.
 /// </summary>
-public class ShockwaveForceAI : MonoBehaviour {
+public class ShockwaveForceAI : ShockwaveForcePlayer {
 
-	public string s;
-	public float force = 30;
-	public float radius = 10;
-	public float lifeTime = 1;
-
-	void Start () {
-		StartCoroutine (DestroyWave ());
-	}
-
-	IEnumerator DestroyWave () {
-		yield return new WaitForSeconds (lifeTime);
-		Destroy (transform.parent.gameObject);
-	}
-
-	void OnTriggerEnter (Collider other) {
-		if (other.gameObject.tag == "Player" || other.gameObject.tag == "1" || other.gameObject.tag == "Others") {
-			if (other.GetComponent <MyName> ().mySelf != s && !other.transform.FindChild ("Shield").gameObject.activeSelf) {
-				other.GetComponent <Rigidbody> ().AddExplosionForce (force, transform.position, radius, 2f);
-			}
-		}
+	protected override bool Reaches (string tag) {
+		return tag == "Player" || base.Reaches (tag);
 	}
 }

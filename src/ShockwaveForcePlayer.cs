@@ -21,8 +21,15 @@ public class ShockwaveForcePlayer : MonoBehaviour {
 		Destroy (transform.parent.gameObject);
 	}
 
+	/// <summary>
+	/// The car tags the wave reaches, as FireMissileDestroyPlayer splits them.
+	/// </summary>
+	protected virtual bool Reaches (string tag) {
+		return tag == "1" || tag == "Others";
+	}
+
 	void OnTriggerEnter (Collider other) {
-		if (other.gameObject.tag == "1" || other.gameObject.tag == "Others") {
+		if (Reaches (other.gameObject.tag)) {
 			if (other.GetComponent <MyName> ().mySelf != s && !other.transform.FindChild ("Shield").gameObject.activeSelf) {
 				other.GetComponent <Rigidbody> ().AddExplosionForce (force, transform.position, radius, 2f);
 			}

@@ -302,6 +302,7 @@ public class JobTests
         Assert.Equal(0, laps.currentLap);
         Cross(5, 1);
         Assert.Equal(1, laps.currentLap);
+        Assert.Equal(1, laps.getLastPtIndex());
         Cross(6, 1, 2, 3, 4, 5);
         Assert.Equal("1", Cars[5].tag);
         Cross(5, 2, 3, 4, 5, 1, 2, 3, 4, 5, 1);
