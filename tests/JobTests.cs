@@ -23,7 +23,7 @@ public class JobTests
     }
 
     static GameObject Find(string name) => GameObject.Find(name);
-    static string TextOf(string name) => Find(name).GetComponentInChildren<Text>().text;
+    static string TextOf(string name) => (Find(name).GetComponent<Text>() ?? Find(name).transform.GetChild(0).GetComponent<Text>()).text;
     static GameObject[] Cars => Object.FindObjectOfType<GameController>().selectedCars;
     static Vector3 Velocity(int car) => Cars[car].GetComponent<Rigidbody>().velocity;
 

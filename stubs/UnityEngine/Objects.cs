@@ -62,7 +62,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
     }
 
     public class Behaviour : Component
@@ -110,7 +109,6 @@ namespace UnityEngine
                 if (t.gameObject.GetComponent<T>() is T found) return found;
             return default;
         }
-        public T GetComponentInChildren<T>() => Engine.Tree(this, false).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component
         {
