@@ -40,7 +40,7 @@ public static class Scenes
         var controller = Obj("MainMenu");
         var load = controller.With<LoadLevel>();
         load.buttonSound = controller.With<AudioSource>();
-        load.camera = Obj("Main Camera", z: -8, tag: "MainCamera");
+        load.camera = Obj("MainCamera", z: -8, tag: "MainCamera");
         load.camera.With<Camera>();
         load.camera.With<AutoRotate>();
         load.menu = Obj("MenuScreen");
@@ -62,7 +62,7 @@ public static class Scenes
     {
         Console.WriteLine("-- scene Level" + level + " --");
         foreach (var sound in new[] { "Alarm", "Alarm1", "FireWorkSound", "PowerUp", "Button" }) Obj(sound).With<AudioSource>();
-        var camera = Obj("Main Camera", tag: "MainCamera");
+        var camera = Obj("MainCamera", tag: "MainCamera");
         camera.With<Camera>();
         camera.With<RMCSmoothFollow>();
         var projectiles = Obj("Projectiles").transform;

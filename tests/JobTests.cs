@@ -65,7 +65,7 @@ public class JobTests
         Assert.NotNull(Find("Car2(Clone)"));
         Assert.Null(Find("Car4(Clone)"));
 
-        var camera = Find("Main Camera").transform;
+        var camera = Find("MainCamera").transform;
         var before = camera.position;
         Do("wait 1");
         Assert.True(Vector3.Distance(before, camera.position) > 1);
@@ -338,7 +338,7 @@ public class JobTests
     public void CameraFollowsThePlayerThenTheWinObjectAndAWinUnlocksTheNextLevel()
     {
         RaceFromGo();
-        var camera = Find("Main Camera").transform;
+        var camera = Find("MainCamera").transform;
         Do("drive 0 100", "wait 1");
         Assert.True(camera.position.z < Cars[0].transform.position.z);
         Assert.InRange(Vector3.Distance(camera.position, Cars[0].transform.position), 9, 14);
