@@ -243,8 +243,9 @@ public class FinishDestroy : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        // Every qualifying trigger entry advances count, so one car entering twice takes two
-        // places.
+        // Every qualifying trigger entry advances count, so an AI car entering twice takes two
+        // places. The player, once placed, is not placed or paid again.
+        if (other.gameObject.name == "Player" && player > 0) return;
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Others" || other.gameObject.tag == "1")
         {
             count++;
@@ -446,8 +447,8 @@ public class FinishDestroy : MonoBehaviour
 
             }
 
-            // Relies on RMCSmoothFollow.target having been assigned.
-            Destroy(RMCSmoothFollow.target.gameObject.GetComponent<WrongWay>());
+            // The player's car, as a win has already turned RMCSmoothFollow.target to the win object.
+            Destroy(other.gameObject.GetComponent<WrongWay>());
 
             // images, positions and timings need at least 8 entries each, and others needs 10.
             for (i = 0; i < 8; i++)

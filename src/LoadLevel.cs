@@ -71,6 +71,11 @@ public class LoadLevel : MonoBehaviour {
 		level.SetActive (false);
 		car.SetActive (true);
 		camera.GetComponent <AutoRotate> ().target = pivot;
+		// The last visit's selection goes with its preview, so one CarSelection shows one car.
+		if (pivot.GetComponent <CarSelection> ()) {
+			pivot.GetComponent <CarSelection> ().DestroyHide ();
+			Destroy (pivot.GetComponent <CarSelection> ());
+		}
 		pivot.gameObject.AddComponent <CarSelection> ();
 		camera.GetComponent <AutoRotate> ().enabled = true;
 		buttonSound.Play ();

@@ -64,6 +64,9 @@ public class JobTests
         Assert.Equal("60000", TextOf("PriceTag"));
         Assert.NotNull(Find("Car2(Clone)"));
         Assert.Null(Find("Car4(Clone)"));
+        Do("click MainMenu Menu", "click MainMenu Car");
+        Assert.Null(Find("Car2(Clone)"));
+        Assert.Single(Find("Pivot").GetComponents<CarSelection>());
 
         var camera = Find("MainCamera").transform;
         var before = camera.position;
