@@ -48,8 +48,7 @@ public static class Host
         }
         else if (w[0] == "click")
         {
-            // The newest component that has the method, as the garage adds a CarSelection on each visit.
-            var target = go.GetComponents<MonoBehaviour>().LastOrDefault(c => c.GetType().GetMethod(w[2]) != null);
+            var target = go.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(w[2]) != null);
             if (target == null)
             {
                 Console.WriteLine("no " + w[2] + " on " + go.name);

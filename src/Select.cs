@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Garage Accept and Agree buttons. Both act on the newest CarSelection on LoadLevel's pivot.
+/// Garage Accept and Agree buttons. Both act on the CarSelection on LoadLevel's pivot.
 /// </summary>
 public class Select : MonoBehaviour {
 
@@ -34,12 +34,10 @@ public class Select : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// LoadLevel.Car adds a new CarSelection to pivot on every garage visit, so the last one is
-	/// the current one.
+	/// LoadLevel.Car replaces the CarSelection on pivot at every garage visit, so it is the current one.
 	/// </summary>
 	CarSelection CurrentSelection () {
-		CarSelection[] selections = gameController.GetComponent <LoadLevel> ().pivot.GetComponents <CarSelection> ();
-		return selections [selections.Length - 1];
+		return gameController.GetComponent <LoadLevel> ().pivot.GetComponent <CarSelection> ();
 	}
 
 	IEnumerator HideToast () {
