@@ -144,7 +144,7 @@ public class CarSelection : MonoBehaviour
     /// </summary>
     void SetCar()
     {
-        hide = Instantiate(carList[index], carList[index].transform.position, Quaternion.identity) as GameObject;
+        hide = Instantiate(carList[index], carList[index].transform.position, Quaternion.identity);
         if (index == 0)
         {
             currentPriceTag = 0;

@@ -263,7 +263,7 @@ public class FinishDestroy : MonoBehaviour
                     positions[0].text = "Player";
                     // On a win, the win prefab is spawned at newPos and the follow camera switches
                     // to it.
-                    go = Instantiate(win, newPos, Quaternion.identity) as GameObject;
+                    go = Instantiate(win, newPos, Quaternion.identity);
                     RMCSmoothFollow.target = go.transform;
                     GameObject.Find("FireWorkSound").gameObject.GetComponent<AudioSource>().Play();
 

@@ -12,7 +12,7 @@ public class FireSpecial : MonoBehaviour {
 	/// </summary>
 	public void FireSpecialWeapon (int s) {
 		shockwaveFire.Play ();
-		GameObject shock = Instantiate (shockwave, shockwaveSpawn.transform.position, Quaternion.identity) as GameObject;
+		GameObject shock = Instantiate (shockwave, shockwaveSpawn.transform.position, Quaternion.identity);
 		shock.transform.SetParent (shockwaveSpawn.transform);
 		// Child 1 of the shockwave prefab must carry ShockwaveForcePlayer. It takes self so it
 		// knows its owner.

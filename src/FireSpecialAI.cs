@@ -52,7 +52,7 @@ public class FireSpecialAI : MonoBehaviour {
 	
 	public void FireSpecialWeapon () {
 		shockwaveFire.Play ();
-		GameObject shock = Instantiate (shockwave, shockwaveSpawn.transform.position, Quaternion.identity) as GameObject;
+		GameObject shock = Instantiate (shockwave, shockwaveSpawn.transform.position, Quaternion.identity);
 		shock.transform.SetParent (shockwaveSpawn.transform);
 		shock.transform.GetChild (1).gameObject.GetComponent <ShockwaveForceAI> ().s = self;
 		// One shot per activation. Later rays in the same Update find isActive false, and isActive

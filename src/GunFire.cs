@@ -35,14 +35,14 @@ public class GunFire : MonoBehaviour {
 			while (canFire && !isReloading) {
 				fireAudio.Play ();
 				muzzles.SetActive (true);
-				GameObject bullet = (GameObject)Instantiate (bulletPrefab, leftSpawn.position, leftSpawn.rotation);
+				GameObject bullet = Instantiate (bulletPrefab, leftSpawn.position, leftSpawn.rotation);
 				// Bullets fly at 250 units per second along their spawn's forward axis.
 				bullet.GetComponent <Rigidbody> ().velocity = bullet.transform.forward * 250f;
 				
 				// Each bullet carries self so that its blast spares this car.
 				bullet.gameObject.GetComponent <FireMissileDestroyPlayer> ().s = self;
 				
-				GameObject bullet1 = (GameObject)Instantiate (bulletPrefab, rightSpawn.position, rightSpawn.rotation);
+				GameObject bullet1 = Instantiate (bulletPrefab, rightSpawn.position, rightSpawn.rotation);
 				bullet1.GetComponent <Rigidbody> ().velocity = bullet1.transform.forward * 250f;
 				
 				bullet1.gameObject.GetComponent <FireMissileDestroyPlayer> ().s = self;

@@ -47,12 +47,12 @@ public class GunFireAI : MonoBehaviour {
 		while (canFire && !isReloading) {
 			fireAudio.Play ();
 			muzzles.SetActive (true);
-			GameObject bullet = (GameObject)Instantiate (bulletPrefab, leftSpawn.position, leftSpawn.rotation);
+			GameObject bullet = Instantiate (bulletPrefab, leftSpawn.position, leftSpawn.rotation);
 			bullet.GetComponent <Rigidbody> ().velocity = bullet.transform.forward * 250f;
 			
 			bullet.gameObject.GetComponent <FireMissileDestroyAI> ().s = self;
 			
-			GameObject bullet1 = (GameObject)Instantiate (bulletPrefab, rightSpawn.position, rightSpawn.rotation);
+			GameObject bullet1 = Instantiate (bulletPrefab, rightSpawn.position, rightSpawn.rotation);
 			bullet1.GetComponent <Rigidbody> ().velocity = bullet1.transform.forward * 250f;
 			
 			bullet1.gameObject.GetComponent <FireMissileDestroyAI> ().s = self;

@@ -17,7 +17,7 @@ public class MissileAI : MonoBehaviour {
 			RaycastHit hit;
 			if (Physics.Raycast (pivot.position, pivot.forward, out hit, 20f)) {
 				if (hit.collider.tag == "Player" || hit.collider.tag == "Others" || hit.collider.tag == "1") {
-					GameObject shot = Instantiate (missile, pivot.position, pivot.rotation) as GameObject;
+					GameObject shot = Instantiate (missile, pivot.position, pivot.rotation);
 					shot.GetComponent <Rigidbody> ().velocity = shot.transform.forward * speed;
 					shot.GetComponent <FireMissileDestroyAI> ().s = self;
 					isActive = false;

@@ -12,7 +12,7 @@ public class MissileLauncherAI : MonoBehaviour {
 
 	void Update () {
 		if (isActive) {
-			GameObject shot = Instantiate (missile, transform.position, transform.rotation) as GameObject;
+			GameObject shot = Instantiate (missile, transform.position, transform.rotation);
 			shot.GetComponent <FireMissileAI> ().s = self;
 			isActive = false;
 		}

@@ -12,7 +12,7 @@ public class MissileLauncherPlayer : MonoBehaviour {
 	/// s picks which slot flag to clear, 1 or 2, as in FireSpecial.FireSpecialWeapon.
 	/// </summary>
 	public void FireMissile (int s) {
-		GameObject shot = Instantiate (missile, transform.position, transform.rotation) as GameObject;
+		GameObject shot = Instantiate (missile, transform.position, transform.rotation);
 		shot.GetComponent <FireMissilePlayer> ().s = self;
 		if (PlayerPrefs.GetInt ("Weapon1isActive") == 1 && s == 1) {
 			PlayerPrefs.SetInt("Weapon1isActive" , 0);

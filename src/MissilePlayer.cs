@@ -14,7 +14,7 @@ public class MissilePlayer : MonoBehaviour {
 	/// s picks which slot flag to clear, 1 or 2, as in FireSpecial.FireSpecialWeapon.
 	/// </summary>
 	public void Fire (int s) {
-		GameObject shot = Instantiate (missile, spawn.position, spawn.rotation) as GameObject;
+		GameObject shot = Instantiate (missile, spawn.position, spawn.rotation);
 		shot.GetComponent <Rigidbody> ().velocity = shot.transform.forward * speed;
 		shot.GetComponent <FireMissileDestroyPlayer> ().s = self;
 		if (PlayerPrefs.GetInt ("Weapon1isActive") == 1 && s == 1) {
