@@ -47,13 +47,13 @@ public class FireMissileAI : MonoBehaviour {
 	void Update () {
 		StopCoroutine (MissileDelay ());
 		missilePrefab.transform.GetChild (0).gameObject.GetComponent<MeshCollider>().enabled = true;
-		var tempd = Mathf.Infinity;
+		var distance = Mathf.Infinity;
 		if (GameObject.FindGameObjectWithTag ("1")) {
 
 			go = GameObject.FindGameObjectWithTag ("1").transform.FindChild("MissileSpawn").gameObject;
 			var diff = (go.transform.position - transform.position).sqrMagnitude;
-			if (diff < tempd) {
-				tempd = diff;
+			if (diff < distance) {
+				distance = diff;
 				target = go.transform;
 			}
 	    	

@@ -33,7 +33,7 @@ namespace Velnotia.PositionSystem
         [HideInInspector]
         public Transform[] roadPoints;
 
-        float explosionRadius = 0.5f;
+        float gizmoRadius = 0.5f;
 
         void Start()
         {
@@ -122,7 +122,7 @@ namespace Velnotia.PositionSystem
                 for (int i = 0; i < checkPoints.Length; i++)
                 {
                     Gizmos.color = Color.white;
-                    Gizmos.DrawWireSphere(checkPoints[i].transform.position, explosionRadius);
+                    Gizmos.DrawWireSphere(checkPoints[i].transform.position, gizmoRadius);
                     char c= checkPoints[i].name[checkPoints[i].name.Length - 1];
                     if (c > '9' || c < '0')
                     {
