@@ -96,8 +96,7 @@ public class CarSelection : MonoBehaviour
     {
 
         // Example: a balance of 25000 buying index 3 at 15000 leaves 10000.
-        int temp = (PlayerPrefs.GetInt("MyMoney")) - currentPriceTag;
-        PlayerPrefs.SetInt("MyMoney", temp);
+        PlayerPrefs.SetInt("MyMoney", PlayerPrefs.GetInt("MyMoney") - currentPriceTag);
         if (index == 1)
         {
             PlayerPrefs.SetInt("car2", 1);
